@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Threading;
 using System.Reflection;
-using CTP;
+using CTP_V5011;
 
 namespace ADMS19
 {

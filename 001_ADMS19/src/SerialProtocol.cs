@@ -1882,7 +1882,7 @@ namespace ADMS19
 
                     }
                     
-                    SettingLanguage language = Settings.Instance.Language;
+                    int language = Settings.Instance.Language;
 
                     Settings.Instance.Recv_flg = true;              // select Start-Command
 

@@ -1,0 +1,29 @@
+/*
+ * Stand-in serial line support for the radio stand-in: a pseudo-terminal has no modem lines, so
+ * Mono's SerialPort.Open() fails when it sets RTS/DTR. Preloaded (LD_PRELOAD) into the program, this
+ * answers TIOCMGET/TIOCMSET/TIOCMBIS/TIOCMBIC with success when the real call fails with ENOTTY.
+ */
+#define _GNU_SOURCE
+#include <dlfcn.h>
+#include <errno.h>
+#include <stdarg.h>
+#include <sys/ioctl.h>
+
+int ioctl(int fd, unsigned long request, ...)
+{
+    static int (*real_ioctl)(int, unsigned long, ...);
+    va_list args;
+    va_start(args, request);
+    void *arg = va_arg(args, void *);
+    va_end(args);
+    if (!real_ioctl)
+        real_ioctl = (int (*)(int, unsigned long, ...))dlsym(RTLD_NEXT, "ioctl");
+    int result = real_ioctl(fd, request, arg);
+    if (result == -1 && errno == ENOTTY &&
+        (request == TIOCMGET || request == TIOCMSET || request == TIOCMBIS || request == TIOCMBIC)) {
+        if (request == TIOCMGET)
+            *(int *)arg = 0;
+        return 0;
+    }
+    return result;
+}
