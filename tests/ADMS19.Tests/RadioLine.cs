@@ -40,7 +40,6 @@ namespace ADMS19.Tests
         public RadioLine(string model = "AH084M", string peer = null, string settings = "", byte[] image = null)
         {
             Directory.CreateDirectory(Folder);
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Folder, "home"));
             File.WriteAllText(SettingsPath, settings);
             if (image != null)
             {
