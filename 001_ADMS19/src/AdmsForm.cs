@@ -17,6 +17,17 @@ namespace ADMS19
         /// </summary>
         public static bool ApplicationStarting = true;
 
+        /// <summary>
+        /// Mono (libgdiplus) はフォントを初回使用時に読み込むが、処理中通知ウィンドウのスレッドと同時に
+        /// 読み込むと壊れるため、起動直後にこのスレッドで既定フォント（日本語の代替フォントも）を読み込んでおく。
+        /// </summary>
+        static AdmsForm()
+        {
+            TextRenderer.MeasureText("A日", Control.DefaultFont);
+            Control.DefaultFont.GetHeight();
+        }
+
+
         private const string DATA_FILE_FILTER = "ADMS-19 data (*.dat)|*.dat|All files (*.*)|*.*";
 
         private static readonly ResourceManager STRINGS = new ResourceManager("ADMS19.Strings", typeof(AdmsForm).Assembly);

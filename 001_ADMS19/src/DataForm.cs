@@ -75,7 +75,7 @@ namespace ADMS19
             this.grid_Memory.Rows.Clear();
             for (int channel = 0; channel < Database.MEM_CH_COUNT; channel++)
             {
-                this.grid_Memory.Rows.Add(channel + 1);
+                this.grid_Memory.Rows.Add(new object[] { channel + 1 });
                 ShowChannel(channel, ReadChannel(channel));
             }
         }

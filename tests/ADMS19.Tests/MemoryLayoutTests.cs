@@ -67,6 +67,7 @@ namespace ADMS19.Tests
                 form.Show();
                 var dataForm = form.MdiChildren.OfType<DataForm>().Single();
                 var grid = (DataGridView)dataForm.Controls["grid_Memory"];
+                Assert.Equal(Database.MEM_CH_COUNT, grid.Rows.Count);
                 EditCell(grid, 1, 4, "145.5");
                 EditCell(grid, 2, 4, "JA1ABC");
                 Assert.True(dataForm.IsSave);
