@@ -27,7 +27,6 @@ namespace ADMS19
             Control.DefaultFont.GetHeight();
         }
 
-
         private const string DATA_FILE_FILTER = "ADMS-19 data (*.dat)|*.dat|All files (*.*)|*.*";
 
         private static readonly ResourceManager STRINGS = new ResourceManager("ADMS19.Strings", typeof(AdmsForm).Assembly);
