@@ -18,13 +18,16 @@ namespace ADMS19
         public static bool ApplicationStarting = true;
 
         /// <summary>
-        /// Mono (libgdiplus) はフォントを初回使用時に読み込むが、処理中通知ウィンドウのスレッドと同時に
-        /// 読み込むと壊れるため、起動直後にこのスレッドで既定フォント（日本語の代替フォントも）を読み込んでおく。
+        /// Mono (libgdiplus) は全スレッドで1つの Pango フォントマップを共有し、処理中通知ウィンドウのスレッドと
+        /// 同時にフォントを読み込むと壊れるため、起動直後にこのスレッドで画面のフォント（日本語の代替フォントも）を読み込んでおく。
         /// </summary>
         static AdmsForm()
         {
-            TextRenderer.MeasureText("A日", Control.DefaultFont);
-            Control.DefaultFont.GetHeight();
+            foreach (System.Drawing.Font font in new[] { Control.DefaultFont, new System.Drawing.Font(Control.DefaultFont, System.Drawing.FontStyle.Bold), System.Drawing.SystemFonts.MenuFont })
+            {
+                TextRenderer.MeasureText("A日", font);
+                font.GetHeight();
+            }
         }
 
         private const string DATA_FILE_FILTER = "ADMS-19 data (*.dat)|*.dat|All files (*.*)|*.*";
