@@ -92,14 +92,10 @@ namespace CTP_V5011
                 try
                 {
                     SendCmd(settings.BaudRateSearchTestCommand.Select(c => (byte)c), false, false, 0);
-                    Thread.Sleep((int)settings.BaudRateSearchIntervalMs);
-                    lock (receiveLock)
+                    if (SpinWait.SpinUntil(HasReceivedData, (int)settings.BaudRateSearchIntervalMs))
                     {
-                        if (receiveBuffer.Count > 0)
-                        {
-                            settings.BaudRate = rate;
-                            return true;
-                        }
+                        settings.BaudRate = rate;
+                        return true;
                     }
                 }
                 finally
@@ -108,6 +104,14 @@ namespace CTP_V5011
                 }
             }
             return false;
+        }
+
+        private bool HasReceivedData()
+        {
+            lock (receiveLock)
+            {
+                return receiveBuffer.Count > 0;
+            }
         }
 
         public void PortOpen()

@@ -59,7 +59,7 @@ namespace ADMS19.Tests
             port.DataBits = "8";
             port.StopBits = "One";
             port.BaudRateSearchTestCommand = "ID";
-            port.BaudRateSearchIntervalMs = 1500;
+            port.BaudRateSearchIntervalMs = 5000;
         }
 
         /// <summary>
