@@ -41,10 +41,6 @@ namespace ADMS19
 
         public byte[] Buffer { get; }
 
-        public Database() : this(null)
-        {
-        }
-
         /// <summary>
         /// buffer の内容をコピーする。null や短い場合は残りを0で埋める。
         /// </summary>

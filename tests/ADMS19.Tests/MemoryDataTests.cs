@@ -10,7 +10,7 @@ namespace ADMS19.Tests
     {
         private static byte[] ImageWithChannel(int channel, uint freq, string name)
         {
-            var db = new Database();
+            var db = new Database(null);
             var memory = new BaseMemory();
             memory.OprFreq.Freq = freq;
             memory.OprFreqTag.Tag = Encoding.BigEndianUnicode.GetBytes(name);
