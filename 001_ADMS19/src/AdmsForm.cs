@@ -19,10 +19,12 @@ namespace ADMS19
 
         /// <summary>
         /// Mono (libgdiplus) は全スレッドで1つの Pango フォントマップを共有し、処理中通知ウィンドウのスレッドと
-        /// 同時にフォントを読み込むと壊れるため、起動直後にこのスレッドで画面のフォント（日本語の代替フォントも）を読み込んでおく。
+        /// 同時に文字を測ると壊れるため、通知ウィンドウが作られるまで（最大5秒）待ってから、このスレッドで
+        /// 画面のフォント（日本語の代替フォントも）を読み込んでおく。
         /// </summary>
         static AdmsForm()
         {
+            SpinWait.SpinUntil(() => NoticeWorkingForm.mainThreadLivingQueue != null || !Program.NOTICE_WORKING_THREAD.IsAlive, 5000);
             foreach (System.Drawing.Font font in new[] { Control.DefaultFont, new System.Drawing.Font(Control.DefaultFont, System.Drawing.FontStyle.Bold), System.Drawing.SystemFonts.MenuFont })
             {
                 TextRenderer.MeasureText("A日", font);

@@ -48,6 +48,9 @@ namespace ADMS19
                     SetDefaultFont(new System.Drawing.Font("Meiryo UI", 9));
                     // Forms require an STA thread, and the apartment must be set before Start.
                     NOTICE_WORKING_THREAD.SetApartmentState(ApartmentState.STA);
+                    // Mono posts every WindowsFormsSynchronizationContext callback to the first thread
+                    // that uses the class, so it is set here first; transfers then complete on this thread.
+                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                     NOTICE_WORKING_THREAD.Start();
                     // Each pass opens a fresh main window; the loop ends once ApplicationStarting
                     // is false.
