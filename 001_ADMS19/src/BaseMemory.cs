@@ -812,9 +812,9 @@ namespace ADMS19
 
             public _OprFreqTag()
             {
-                // Replaced right after this by the base constructor's reflection reset, which runs
-                // the setter and ends with the padded form.
-                this.tag = new byte[TAG_LENGTH];
+                // Runs after the base constructor's reflection reset, so it pads the tag again
+                // through the setter instead of leaving it all zeros.
+                this.Tag = null;
             }
         }
 

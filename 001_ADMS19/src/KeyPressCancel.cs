@@ -420,10 +420,11 @@ namespace ADMS19
             if (toHalfCase) { chars = mojiConvert.CnvToHalfChar(chars[0]); }
             for (int idx = 0; idx < chars.Length; idx++)
             {
-                // Stops once the text after replacing the selection would exceed MaxLength.
-                // Example: MaxLength 8, text length 8 with 2 selected gives 8 - 2 + 1 = 7, so the
-                // character is accepted.
-                if (txt.Text.Length - txt.SelectionLength + 1 > txt.MaxLength) { break; }
+                // Stops once the text after replacing the selection with the characters still to
+                // insert would exceed MaxLength, so a kana and its sound mark go in together or not
+                // at all. Example: MaxLength 8, text length 8 with 2 selected and one character
+                // gives 8 - 2 + 1 = 7, so the character is accepted.
+                if (txt.Text.Length - txt.SelectionLength + chars.Length - idx > txt.MaxLength) { break; }
 
                 char chr = chars[idx];
                 // Uppercasing happens before the lookup, so a lowercase letter is judged by its
@@ -679,9 +680,11 @@ namespace ADMS19
 
             if (e.KeyChar != '\b')
             {
+                // The selection is replaced by the key, so only the text around it is counted.
+                string text = ctlTextBox.Text.Remove(ctlTextBox.SelectionStart, ctlTextBox.SelectionLength);
                 //濁点、半濁点が来たら1byte分加算する
-                int dakutenCount = ctlTextBox.Text.Length - ctlTextBox.Text.Replace("ﾞ", "").Length
-                                   + ctlTextBox.Text.Length - ctlTextBox.Text.Replace("ﾟ", "").Length;
+                int dakutenCount = text.Length - text.Replace("ﾞ", "").Length
+                                   + text.Length - text.Replace("ﾟ", "").Length;
 
                 if (e.KeyChar == 'ﾞ' || e.KeyChar == 'ﾟ')
                 {
@@ -690,10 +693,10 @@ namespace ADMS19
                     dakutenCount++;
                 }
 
-                // Compares the whole current text plus the new key, and selected text is counted
-                // as if it stayed. Example: 16 bytes with no marks plus 'A' is 17 > 16, so the key
-                // is rejected. With one ﾞ in the text, the limit is 17 and the key is accepted.
-                if (sjisEnc.GetByteCount(ctlTextBox.Text) + sjisEnc.GetByteCount(e.KeyChar.ToString()) > (allowedSize + dakutenCount))
+                // Compares the text without the selection plus the new key. Example: 16 bytes with
+                // no marks and nothing selected plus 'A' is 17 > 16, so the key is rejected. With
+                // one ﾞ in the text, the limit is 17 and the key is accepted.
+                if (sjisEnc.GetByteCount(text) + sjisEnc.GetByteCount(e.KeyChar.ToString()) > (allowedSize + dakutenCount))
                 {
                     e.Handled = true;
                 }
@@ -714,9 +717,10 @@ namespace ADMS19
 
             if (e.KeyChar != '\b')
             {
+                string text = ctlTextBox.Text.Remove(ctlTextBox.SelectionStart, ctlTextBox.SelectionLength);
                 //濁点、半濁点が来たら1byte分加算する
-                int dakutenCount = ctlTextBox.Text.Length - ctlTextBox.Text.Replace("ﾞ", "").Length
-                                   + ctlTextBox.Text.Length - ctlTextBox.Text.Replace("ﾟ", "").Length;
+                int dakutenCount = text.Length - text.Replace("ﾞ", "").Length
+                                   + text.Length - text.Replace("ﾟ", "").Length;
 
                 if (e.KeyChar == 'ﾞ' || e.KeyChar == 'ﾟ')
                 {
@@ -725,7 +729,7 @@ namespace ADMS19
 
                 // Same 16-byte Shift_JIS rule as the opening message, with one extra byte allowed
                 // per ﾞ or ﾟ.
-                if (sjisEnc.GetByteCount(ctlTextBox.Text) + sjisEnc.GetByteCount(e.KeyChar.ToString()) > (allowedSize + dakutenCount))
+                if (sjisEnc.GetByteCount(text) + sjisEnc.GetByteCount(e.KeyChar.ToString()) > (allowedSize + dakutenCount))
                 {
                     e.Handled = true;
                 }
@@ -746,9 +750,10 @@ namespace ADMS19
 
             if (e.KeyChar != '\b')
             {
+                string text = ctlTextBox.Text.Remove(ctlTextBox.SelectionStart, ctlTextBox.SelectionLength);
                 //濁点、半濁点が来たら1byte分加算する
-                int dakutenCount = ctlTextBox.Text.Length - ctlTextBox.Text.Replace("ﾞ", "").Length
-                                   + ctlTextBox.Text.Length - ctlTextBox.Text.Replace("ﾟ", "").Length;
+                int dakutenCount = text.Length - text.Replace("ﾞ", "").Length
+                                   + text.Length - text.Replace("ﾟ", "").Length;
 
                 if (e.KeyChar == 'ﾞ' || e.KeyChar == 'ﾟ')
                 {
@@ -757,7 +762,7 @@ namespace ADMS19
 
                 // Same 16-byte Shift_JIS rule as the opening message, with one extra byte allowed
                 // per ﾞ or ﾟ.
-                if (sjisEnc.GetByteCount(ctlTextBox.Text) + sjisEnc.GetByteCount(e.KeyChar.ToString()) > (allowedSize + dakutenCount))
+                if (sjisEnc.GetByteCount(text) + sjisEnc.GetByteCount(e.KeyChar.ToString()) > (allowedSize + dakutenCount))
                 {
                     e.Handled = true;
                 }

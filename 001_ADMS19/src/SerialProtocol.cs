@@ -1181,7 +1181,7 @@ namespace ADMS19
                     isErorr = false;
 
                     minorVersion = (ushort)(versionPart & 0x0000ffff);
-                    majorVersion = (ushort)((versionPart >> 8) & 0x0000ffff);
+                    majorVersion = (ushort)((versionPart >> 16) & 0x0000ffff);
                 }
             }
 
@@ -1278,7 +1278,7 @@ namespace ADMS19
                 //for send control
                 if (Settings.Instance.Recv_flg)
                 {
-                    if ((modelCode != Database.receivedModelCode) && (memoryUsage != Database.receivedMemoryUsage))
+                    if ((modelCode != Database.receivedModelCode) || (memoryUsage != Database.receivedMemoryUsage))
                     {
                         //read ok and user send write ng
                         errorMessage = CPUTYPERRMESSAGE;
@@ -1715,11 +1715,11 @@ namespace ADMS19
             }
             catch (Exception expt)
             {
-                worker.ReportProgress(ERRORTHROW);
                 if (null == errorMessage || errorMessage.Length == 0)   // if error messages not assigned error message
                 {
                     errorMessage = expt.Message.Trim();     // assign system message
                 }
+                worker.ReportProgress(ERRORTHROW);
 
                 return;
             }
@@ -1823,12 +1823,13 @@ namespace ADMS19
                 if (percenge < 0)
                 {
                     this.lbl_percentage.Text = "0%";
+                    percenge = 0;
                 }
                 else
                 {
                     this.lbl_percentage.Text = percenge.ToString() + "%";
                 }
-                this.progressBar1.Value = e.ProgressPercentage;
+                this.progressBar1.Value = percenge;
             }
             else if (e.ProgressPercentage == 100)
             {

@@ -132,9 +132,11 @@ namespace ADMS19
                 return;
             }
             XmlSerializer serializer = new XmlSerializer(typeof(Settings));
-            FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-            Settings instance = (Settings)serializer.Deserialize(fs);
-            fs.Close();
+            Settings instance;
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+            {
+                instance = (Settings)serializer.Deserialize(fs);
+            }
             // The new object has Language back at 0, since it is not serialized, so the language
             // file has to be read again.
             Instance = instance;

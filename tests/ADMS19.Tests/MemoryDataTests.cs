@@ -60,6 +60,24 @@ namespace ADMS19.Tests
                 Assert.All(dataForm.GetDB().Buffer, b => Assert.Equal(0, b));
                 form.Close();
             }
+
+            // After a read, a write goes only to a radio with the same model code and memory usage.
+            AdmsForm readForm;
+            Settings afterRead;
+            using (var radio = new RadioLine(image: ImageWithChannel(2, 145500000, "CALL")))
+            {
+                readForm = OpenMainWindow(radio).Item1;
+                Assert.Equal(RadioLine.Text("COMPLETED"), RadioLine.Transfer(readForm, "menu_ReadData"));
+                afterRead = Settings.Instance;
+            }
+            using (var other = new RadioLine(model: "AH084X"))
+            {
+                afterRead.SerialPortSettings.PortInfo.PortName = other.Port;
+                Settings.Instance = afterRead;
+                Assert.Equal(RadioLine.Text("CPUTYPEERROR"), RadioLine.Transfer(readForm, "menu_WriteData"));
+                Assert.All(File.ReadAllBytes(other.ImagePath), b => Assert.Equal(0, b));
+                readForm.Close();
+            }
         }
 
         [Fact]
