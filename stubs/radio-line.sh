@@ -8,7 +8,7 @@ root=$(cd "$(dirname "$0")/.." && pwd)
 dir=${RADIO_DIR:-/tmp/adms19-radio}
 port=$dir/ttyRADIO
 mkdir -p "$dir"
-[ -f "$root/stubs/RadioStandIn/bin/libptyioctl.so" ] && [ -f "$root/001_ADMS19/bin/Debug/net48/ADMS19.exe" ] \
+[ -f "$root/stubs/RadioStandIn/bin/libptyioctl.so" ] && [ -f "$root/ADMS19/bin/Debug/net48/ADMS19.exe" ] \
   || dotnet build "$root/ADMS19.slnx" -v q -nologo >&2
 pkill -f "link=$port" 2>/dev/null || true
 nohup socat "pty,raw,echo=0,link=$port" \
