@@ -216,30 +216,30 @@ namespace ADMS19
 
             static Address()
             {
-                InitializeshiftTimeAndNumArr();
+                InitializeShiftTimeAndNumArr();
             }
 
-            private static void InitializeshiftTimeAndNumArr()
+            private static void InitializeShiftTimeAndNumArr()
             {
-                byte temp = 1;
+                byte maxValue = 1;
 
                 // Builds every contiguous mask of width 1 to 7 bits at every position that fits in
                 // a byte. Masks with gaps between their bits, such as 0b1010_0000, are never
                 // filled and read back as shift 0, max 0.
-                for (byte indexz = 1; indexz < 8; indexz++)
+                for (byte width = 1; width < 8; width++)
                 {
-                    // The bound `8 - indexz` also allows one position past the top of the byte.
+                    // The bound `8 - width` also allows one position past the top of the byte.
                     // There the shifted value is at least 0x100, so it writes a row that no byte
                     // mask can index.
-                    for (byte indexy = 0; indexy <= (8 - indexz); indexy++)
+                    for (byte shift = 0; shift <= (8 - width); shift++)
                     {
-                        shiftTimeAndNumArr[(temp << indexy), 0] = indexy;
-                        shiftTimeAndNumArr[(temp << indexy), 1] = temp;
+                        shiftTimeAndNumArr[(maxValue << shift), 0] = shift;
+                        shiftTimeAndNumArr[(maxValue << shift), 1] = maxValue;
                     }
                     // Widens the run of ones by one bit: 1 becomes 3, then 7, 15, and so on up to
                     // 127.
-                    temp <<= 1;
-                    temp |= 1;
+                    maxValue <<= 1;
+                    maxValue |= 1;
                 }
             }
 
@@ -271,8 +271,8 @@ namespace ADMS19
             protected void SetBitData(byte targetBit, byte value)
             {
                 byte shiftTime = GetShiftTimes(targetBit);
-                byte temp = (shiftTimeAndNumArr[targetBit, 1]);
-                value = (value <= temp) ? value : temp;
+                byte maxValue = shiftTimeAndNumArr[targetBit, 1];
+                value = (value <= maxValue) ? value : maxValue;
 
                 value <<= (shiftTime);
 
@@ -788,10 +788,10 @@ namespace ADMS19
                     // always hold that pair. A null value leaves the whole tag padded.
                     this.tag = new byte[TAG_LENGTH];
 
-                    for (int indexx = 0; indexx < TAG_LENGTH; indexx += 2)
+                    for (int index = 0; index < TAG_LENGTH; index += 2)
                     {
-                        this.tag[indexx] = 0x00;
-                        this.tag[indexx + 1] = 0x20;
+                        this.tag[index] = 0x00;
+                        this.tag[index + 1] = 0x20;
                     }
 
                     if (value != null)

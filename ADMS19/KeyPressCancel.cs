@@ -299,8 +299,8 @@ namespace ADMS19
             PSK_TEXT,
             MY_CALL,
             WIRES_MESSAGE_TEXT, // ワイヤーズメッセージ
-            APRSTEXT,
-            APRSCallsign, // APRSコールサイン
+            APRS_TEXT,
+            APRS_CALLSIGN, // APRSコールサイン
             APRS_STATUS_TEXT, // APRSステータス
             DTMF,
         }
@@ -349,8 +349,8 @@ namespace ADMS19
                     MY_CALL_TABLE[unicode] = (cols[(int)EnableUnicodeTableCol.MY_CALL].Trim() != ENABLE_UNICODE_TABLE_FALSE);
                     WIRES_MESSAGE_TEXT_TABLE[unicode] = (cols[(int)EnableUnicodeTableCol.WIRES_MESSAGE_TEXT].Trim() != ENABLE_UNICODE_TABLE_FALSE);
                     APRS_STATUS_TEXT_TABLE[unicode] = (cols[(int)EnableUnicodeTableCol.APRS_STATUS_TEXT].Trim() != ENABLE_UNICODE_TABLE_FALSE);
-                    APRS_CALLSIGN_TABLE[unicode] = (cols[(int)EnableUnicodeTableCol.APRSCallsign].Trim() != ENABLE_UNICODE_TABLE_FALSE);
-                    APRS_TEXT_TABLE[unicode] = (cols[(int)EnableUnicodeTableCol.APRSTEXT].Trim() != ENABLE_UNICODE_TABLE_FALSE);
+                    APRS_CALLSIGN_TABLE[unicode] = (cols[(int)EnableUnicodeTableCol.APRS_CALLSIGN].Trim() != ENABLE_UNICODE_TABLE_FALSE);
+                    APRS_TEXT_TABLE[unicode] = (cols[(int)EnableUnicodeTableCol.APRS_TEXT].Trim() != ENABLE_UNICODE_TABLE_FALSE);
                     DTMF_TABLE[unicode] = (cols[(int)EnableUnicodeTableCol.DTMF].Trim() != ENABLE_UNICODE_TABLE_FALSE);
                 }
             }
@@ -396,10 +396,10 @@ namespace ADMS19
         /// </summary>
         /// <param name="enableUnicodeTable"></param>
         /// <param name="caseUpper"></param>
-        /// <param name="toHalfCase"></param>
+        /// <param name="toHalfChar"></param>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public static void txt_Base_KeyPress(Dictionary<int, bool> enableUnicodeTable, bool caseUpper, bool toHalfCase, System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
+        public static void txt_Base_KeyPress(Dictionary<int, bool> enableUnicodeTable, bool caseUpper, bool toHalfChar, System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             // Backspace is left to the control so deletion keeps working.
             if (e.KeyChar == '\b')
@@ -417,7 +417,7 @@ namespace ADMS19
             string chars = e.KeyChar.ToString();
             // The half-width conversion returns a string, which may hold more than one character,
             // so each one is checked and inserted on its own.
-            if (toHalfCase) { chars = mojiConvert.CnvToHalfChar(chars[0]); }
+            if (toHalfChar) { chars = mojiConvert.CnvToHalfChar(chars[0]); }
             for (int idx = 0; idx < chars.Length; idx++)
             {
                 // Stops once the text after replacing the selection with the characters still to
@@ -432,17 +432,17 @@ namespace ADMS19
                 // marked ✕.
                 if (caseUpper) { chr = mojiConvert.CnvToUppercase(chr); }
                 int charCode = Convert.ToInt32(chr);
-                bool enableMyCall = false;
-                if (enableUnicodeTable.TryGetValue(charCode, out enableMyCall))
+                bool isEnabled = false;
+                if (enableUnicodeTable.TryGetValue(charCode, out isEnabled))
                 {
-                    if (enableMyCall)
+                    if (isEnabled)
                     {
                         // Setting Text resets the caret, so the start position is saved first and
                         // restored one past the inserted character.
-                        int calcSelectionStart = txt.SelectionStart;
-                        txt.Text = txt.Text.Remove(calcSelectionStart, txt.SelectionLength);
-                        txt.Text = txt.Text.Insert(calcSelectionStart, chr.ToString());
-                        txt.SelectionStart = calcSelectionStart + 1;
+                        int selectionStart = txt.SelectionStart;
+                        txt.Text = txt.Text.Remove(selectionStart, txt.SelectionLength);
+                        txt.Text = txt.Text.Insert(selectionStart, chr.ToString());
+                        txt.SelectionStart = selectionStart + 1;
                     }
                 }
             }
@@ -465,7 +465,7 @@ namespace ADMS19
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public static void txt_Arps_CallSign_KeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
+        public static void txt_Aprs_CallSign_KeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             txt_Base_KeyPress(APRS_CALLSIGN_TABLE, true, false, sender, e);
         }
@@ -476,11 +476,11 @@ namespace ADMS19
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public static void txt_Arps_CallSign_With_Asterisk_KeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
+        public static void txt_Aprs_CallSign_With_Asterisk_KeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             // The base filter marks every key except backspace as handled. The return below is
             // therefore taken only for backspace.
-            txt_Arps_CallSign_KeyPress(sender, e);
+            txt_Aprs_CallSign_KeyPress(sender, e);
             // アスタリスクは不可なので通常の入力規制がされた後に入力を解除する
             if (!e.Handled) { return; }
             // '*' is released to the control's own insertion. It is not uppercased and bypasses
@@ -669,7 +669,7 @@ namespace ADMS19
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public static void txt_OpeningMessage_keyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
+        public static void txt_OpeningMessage_KeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             // Throws InvalidCastException if the sender is not a TextBox.
             System.Windows.Forms.TextBox ctlTextBox = (TextBox)sender;

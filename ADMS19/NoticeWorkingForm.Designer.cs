@@ -16,7 +16,7 @@ namespace ADMS19
         private Label lbl_Working;
         private Timer timer_Working;
 
-        private Rectangle latestMainFormSize;
+        private Rectangle latestMainFormBounds;
         private Size defaultSize;
         private uint tickCount;
 
@@ -35,7 +35,7 @@ namespace ADMS19
             this.FormBorderStyle = FormBorderStyle.None;
             
             defaultSize = this.Size;
-            latestMainFormSize = new Rectangle(this.Left, this.Top, this.Width, this.Height);
+            latestMainFormBounds = new Rectangle(this.Left, this.Top, this.Width, this.Height);
 
             MoveOut();
         }
@@ -55,8 +55,8 @@ namespace ADMS19
         {
             this.Opacity = 1;
             this.Size = defaultSize;
-            this.Left = latestMainFormSize.Left + (latestMainFormSize.Width - this.Width) / 2;
-            this.Top = latestMainFormSize.Top + (latestMainFormSize.Height - this.Height) / 2;
+            this.Left = latestMainFormBounds.Left + (latestMainFormBounds.Width - this.Width) / 2;
+            this.Top = latestMainFormBounds.Top + (latestMainFormBounds.Height - this.Height) / 2;
         }
 
         private void timer_Working_Tick(object sender, EventArgs e)
@@ -77,7 +77,7 @@ namespace ADMS19
             {
                 while (0 < mainThreadLivingQueue.Count)
                 {
-                    mainThreadLivingQueue.TryDequeue(out this.latestMainFormSize);
+                    mainThreadLivingQueue.TryDequeue(out this.latestMainFormBounds);
                 }
                 tickCount = 0;
                 MoveOut();

@@ -724,14 +724,14 @@ namespace ADMS19
             // The first byte is the most significant, and an empty input gives 0. Example: 01 02
             // 03 gives 0x010203. Input is limited to four bytes, because C# masks uint shift
             // counts to five bits and longer input would fold its leading bytes into the low ones.
-            uint ConvertedData = 0;
+            uint convertedData = 0;
             int byteCount = bytes.Count();
             //
             foreach (var index in Enumerable.Range(0, byteCount))
             {
-                ConvertedData |= ((uint)bytes.ElementAt(index) << (ONE_BYTE_BITS * (byteCount - 1 - index)));
+                convertedData |= ((uint)bytes.ElementAt(index) << (ONE_BYTE_BITS * (byteCount - 1 - index)));
             }
-            return ConvertedData;
+            return convertedData;
         }
         #endregion
 
@@ -743,14 +743,14 @@ namespace ADMS19
         /// frame size. Without data the wait ends only when the timer sets isTimeout, so the timer
         /// must be running before this is called.
         /// </summary>
-        private byte[] SendCatCommand(IEnumerable<byte> command, int recvDataFixLendth = 0)
+        private byte[] SendCatCommand(IEnumerable<byte> command, int recvDataFixLength = 0)
         {
             client.ClearReceiveBuffer();
             // データ送信
-            client.SendCmd(command, false, isBinaryCommunication: true, recvDataFixLendth);
+            client.SendCmd(command, false, isBinaryCommunication: true, recvDataFixLength);
 
             // 0バイトデータ受信時はタイムアウト
-            if (recvDataFixLendth <= 0)
+            if (recvDataFixLength <= 0)
             {
                 // With no expected reply length, the command is only sent and nothing is read
                 // back.
@@ -1169,7 +1169,7 @@ namespace ADMS19
             int length = answer.GetCommandFullDataSize();
             byte[] recvData = SendCatCommand(sendData, length);
 
-            bool isErorr = true;
+            bool isError = true;
 
             //Data?
             if (recvData.Length >= length)
@@ -1178,14 +1178,14 @@ namespace ADMS19
                 {
                     ret = true;
 
-                    isErorr = false;
+                    isError = false;
 
                     minorVersion = (ushort)(versionPart & 0x0000ffff);
                     majorVersion = (ushort)((versionPart >> 16) & 0x0000ffff);
                 }
             }
 
-            if (isErorr == true)
+            if (isError == true)
             {
                 errorMessage = FORMATERRMESSAGE;
                 throw new Exception();
@@ -1201,12 +1201,12 @@ namespace ADMS19
         /// between them and the final terminator are returned. Example: recvDataLength 3 expects
         /// 2+2+2+2+3+1 = 12 bytes and returns bytes 8..10.
         /// </summary>
-        private List<byte> SendCatCommandEX(IEnumerable<byte> CategoryLev1, IEnumerable<byte> CategoryLev2, IEnumerable<byte> CategoryLev3, ICollection<byte> datas, int recvDataLength)
+        private List<byte> SendCatCommandEX(IEnumerable<byte> categoryLev1, IEnumerable<byte> categoryLev2, IEnumerable<byte> categoryLev3, ICollection<byte> datas, int recvDataLength)
         {
             List<byte> command = "EX".Select(c => (byte)c).ToList();
-            command.AddRange(CategoryLev1);
-            command.AddRange(CategoryLev2);
-            command.AddRange(CategoryLev3);
+            command.AddRange(categoryLev1);
+            command.AddRange(categoryLev2);
+            command.AddRange(categoryLev3);
 
             // The copy is taken before datas are appended, because the reply echoes only the name
             // and the categories.
@@ -1462,14 +1462,14 @@ namespace ADMS19
             }
             catch (Exception e)
             {
-                string errorMessage = e.Message;
-                if (string.IsNullOrEmpty(errorMessage))
+                string message = e.Message;
+                if (string.IsNullOrEmpty(message))
                 {
-                    errorMessage = resources.GetString("COMPORTOPENERROR");
+                    message = resources.GetString("COMPORTOPENERROR");
                 }
                 // Any failure during the search or the open is rethrown as IOException, keeping
                 // its message or falling back to the port-open text.
-                throw new IOException(errorMessage);
+                throw new IOException(message);
             }
             if (!failed.HasValue || failed.Value)
             {
@@ -1584,9 +1584,9 @@ namespace ADMS19
                     // The progress denominator is the summed size of all target blocks.
                     long wholeUsageSize = A0_TARGET_MEMORY_BLOCK_ARR.Sum(memoryBlock => memoryBlock.usageBytes);
 
-                    uint wholeUploadDataSize = 0;
+                    uint wholeTransferredDataSize = 0;
 
-                    Dictionary<Database.MemoryBlock, byte[]> totalSendDataDictionary = new Dictionary<Database.MemoryBlock, byte[]>();
+                    Dictionary<Database.MemoryBlock, byte[]> receivedDataDictionary = new Dictionary<Database.MemoryBlock, byte[]>();
 
                     foreach (var memoryBlock in A0_TARGET_MEMORY_BLOCK_ARR)
                     {
@@ -1596,7 +1596,7 @@ namespace ADMS19
                         ushort finalDataUnit = GetFinalA0DataUnit(memoryBlock);
 
                         // Data送受信
-                        uint oneBlock_uploadSize = 0;
+                        uint oneBlockTransferredSize = 0;
                         foreach (var index in Enumerable.Range(0, communicationTimes))
                         {
 
@@ -1611,18 +1611,18 @@ namespace ADMS19
                             }
                             // Pieces are contiguous: each starts where the previous one ended
                             // within the block.
-                            uint readAddress = memoryBlock.address + oneBlock_uploadSize;
-                            byte[] originalReceivedData = this.DataCommunication(readAddress, communicationDataUnit);
+                            uint pieceAddress = memoryBlock.address + oneBlockTransferredSize;
+                            byte[] originalReceivedData = this.DataCommunication(pieceAddress, communicationDataUnit);
                             this.stopToTimer();
 
                             currentMemoryBlockDatas.AddRange(originalReceivedData);
-                            oneBlock_uploadSize += communicationDataUnit;
-                            wholeUploadDataSize += communicationDataUnit;
+                            oneBlockTransferredSize += communicationDataUnit;
+                            wholeTransferredDataSize += communicationDataUnit;
 
                             // Widened to ulong so the product cannot overflow 32 bits. Example:
                             // 2048 of 10240 bytes gives 20. The last piece gives exactly 100,
                             // which ProgressChanged takes as completion.
-                            percentage = (int)(((ulong)wholeUploadDataSize * 100) / (ulong)wholeUsageSize);
+                            percentage = (int)(((ulong)wholeTransferredDataSize * 100) / (ulong)wholeUsageSize);
 
                             // A cancel request reports the ERRORTHROW sentinel in place of the
                             // percentage.
@@ -1634,13 +1634,13 @@ namespace ADMS19
                             worker.ReportProgress(percentage);
                         }
                         this.stopToTimer();
-                        totalSendDataDictionary[memoryBlock] = currentMemoryBlockDatas.ToArray();
+                        receivedDataDictionary[memoryBlock] = currentMemoryBlockDatas.ToArray();
                     }
 
                     // Received blocks reach db.Buffer only after every block has succeeded. An
                     // exception raised earlier skips this step and leaves the buffer as it was.
                     // For sends the arrays are empty, so nothing is copied.
-                    foreach (var item in totalSendDataDictionary)
+                    foreach (var item in receivedDataDictionary)
                     {
 
                         Array.Copy(item.Value, 0, db.Buffer, item.Key.address, item.Value.Count());
@@ -1816,20 +1816,20 @@ namespace ADMS19
             // Below 100 is a percentage. Exactly 100 marks completion, and this is the only place
             // IsComp becomes true. Anything above 100, i.e. ERRORTHROW, shows errorMessage or the
             // generic error text.
-            int percenge;
+            int percentage;
             if (e.ProgressPercentage < 100)
             {
-                percenge = e.ProgressPercentage;
-                if (percenge < 0)
+                percentage = e.ProgressPercentage;
+                if (percentage < 0)
                 {
                     this.lbl_percentage.Text = "0%";
-                    percenge = 0;
+                    percentage = 0;
                 }
                 else
                 {
-                    this.lbl_percentage.Text = percenge.ToString() + "%";
+                    this.lbl_percentage.Text = percentage.ToString() + "%";
                 }
-                this.progressBar1.Value = percenge;
+                this.progressBar1.Value = percentage;
             }
             else if (e.ProgressPercentage == 100)
             {

@@ -103,7 +103,7 @@ namespace ADMS19
             this.txt_OpeningMessage.Size = new System.Drawing.Size(160, 19);
             this.txt_OpeningMessage.TabIndex = 2;
             this.txt_OpeningMessage.TextChanged += new System.EventHandler(this.setting_TextChanged);
-            this.txt_OpeningMessage.KeyPress += new System.Windows.Forms.KeyPressEventHandler(KeyPressCancel.txt_OpeningMessage_keyPress);
+            this.txt_OpeningMessage.KeyPress += new System.Windows.Forms.KeyPressEventHandler(KeyPressCancel.txt_OpeningMessage_KeyPress);
             // 
             // lbl_SpeedUnit
             // 

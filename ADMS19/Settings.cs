@@ -32,8 +32,8 @@ namespace ADMS19
         private CTP_V5011.SerialPortSettings _serialPortSettings; // シリアルポート
 
         // ダイアログウインドウサイズ調整用比率
-        public const double MAIN_CLIENT_AND_NEW_DATA_FORM_WIDTH_RADIO = 0.95;  // メインクライアント幅に比するNewDataFormの幅比率 ※NewDataFormで使用
-        public const double MAIN_CLIENT_AND_NEW_DATA_FORM_HEIGHT_RADIO = 0.8; // メインクライアント高に対するNewDataFormの高さ比
+        public const double MAIN_CLIENT_AND_NEW_DATA_FORM_WIDTH_RATIO = 0.95;  // メインクライアント幅に比するNewDataFormの幅比率 ※NewDataFormで使用
+        public const double MAIN_CLIENT_AND_NEW_DATA_FORM_HEIGHT_RATIO = 0.8; // メインクライアント高に対するNewDataFormの高さ比
 
         [XmlIgnore]
         public bool Recv_flg; // 受信中：true
@@ -264,11 +264,11 @@ namespace ADMS19
             // install under Program Files. Otherwise files go to the distribution bin folder.
             if (Debugger.Instance.localDistribution)
             {
-                bool useRunBin =
+                bool useAppData =
                     File.Exists(Path.Combine(appDir, FILE_FOLDER_SWITCH)) ||
                     appDir.StartsWith(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringComparison.OrdinalIgnoreCase) ||
                     appDir.StartsWith(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), StringComparison.OrdinalIgnoreCase);
-                if (useRunBin)
+                if (useAppData)
                     return localAppData;
             }
             else

@@ -31,8 +31,8 @@ namespace ADMS19.Tests
         {
             Assert.Equal("JA1/ｶﾞ", Type(KeyPressCancel.txt_My_Call_KeyPress, "ｊa1@/ガ\""));
             Assert.Equal("12AD*#", Type(KeyPressCancel.txt_Dtmf_KeyPress, "12adE*#"));
-            Assert.Equal("AB1", Type(KeyPressCancel.txt_Arps_CallSign_KeyPress, "ab*1"));
-            Assert.Equal("AB*1", Type(KeyPressCancel.txt_Arps_CallSign_With_Asterisk_KeyPress, "ab*1"));
+            Assert.Equal("AB1", Type(KeyPressCancel.txt_Aprs_CallSign_KeyPress, "ab*1"));
+            Assert.Equal("AB*1", Type(KeyPressCancel.txt_Aprs_CallSign_With_Asterisk_KeyPress, "ab*1"));
             Assert.Equal("ABC", Type(KeyPressCancel.txt_My_Call_KeyPress, "D", "ABC", 3));
         }
 
@@ -50,9 +50,9 @@ namespace ADMS19.Tests
         [Fact]
         public void OpeningMessageStopsAtSixteenShiftJisBytesPlusOnePerSoundMark()
         {
-            Assert.Equal("ABCDEFGHIJKLMNOP", Type(KeyPressCancel.txt_OpeningMessage_keyPress, "Q", "ABCDEFGHIJKLMNOP"));
-            Assert.Equal("日本語ABCDEFGHIJ", Type(KeyPressCancel.txt_OpeningMessage_keyPress, "K", "日本語ABCDEFGHIJ"));
-            Assert.Equal("ｶﾞABCDEFGHIJKLMNO", Type(KeyPressCancel.txt_OpeningMessage_keyPress, "OP", "ｶﾞABCDEFGHIJKLMN"));
+            Assert.Equal("ABCDEFGHIJKLMNOP", Type(KeyPressCancel.txt_OpeningMessage_KeyPress, "Q", "ABCDEFGHIJKLMNOP"));
+            Assert.Equal("日本語ABCDEFGHIJ", Type(KeyPressCancel.txt_OpeningMessage_KeyPress, "K", "日本語ABCDEFGHIJ"));
+            Assert.Equal("ｶﾞABCDEFGHIJKLMNO", Type(KeyPressCancel.txt_OpeningMessage_KeyPress, "OP", "ｶﾞABCDEFGHIJKLMN"));
         }
     }
 }
