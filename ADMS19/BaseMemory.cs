@@ -77,11 +77,9 @@ namespace ADMS19
         /// </summary>
         public BaseMemory(BaseMemory other)
         {
-            var allp = ALL_PROPERTIES;
-
             // Each property is assigned exactly once, so running the assignments in parallel does
             // not make two writes to the same member.
-            Parallel.ForEach(allp, property =>
+            Parallel.ForEach(ALL_PROPERTIES, property =>
             {
                 if (property.CanWrite == false ||
                     property.CanRead == false)
@@ -136,13 +134,13 @@ namespace ADMS19
             () => OprAm.ContFreq = (ushort)BigEndianBinaryToUInt32(inputArr, offset + 42, 2),
             () => OprAm.NotchFreq = (ushort)BigEndianBinaryToUInt32(inputArr, offset + 44, 2),
             () => OprFm.OprFlg1.mine = (inputArr[offset + 46]),
-            () => OprFm.RptFreq = (uint)BigEndianBinaryToUInt32(inputArr, offset + 47, 4),
+            () => OprFm.RptFreq = BigEndianBinaryToUInt32(inputArr, offset + 47, 4),
             () => OprCtcss.Ctcss = (inputArr[offset + 51]),
             () => OprDcs.Dcs = (inputArr[offset + 52]),
             () => OprClar.Clar = (ushort)BigEndianBinaryToUInt32(inputArr, offset + 53, 2),
-            () => OprFreq.Freq = (uint)BigEndianBinaryToUInt32(inputArr, offset + 55, 4),
+            () => OprFreq.Freq = BigEndianBinaryToUInt32(inputArr, offset + 55, 4),
             () => OprFreqTag.Tag = inputArr.Skip(offset + 59).Take(24).ToArray(),
-            () => OprFreqTx.FreqTx = (uint)BigEndianBinaryToUInt32(inputArr, offset + 83, 4),
+            () => OprFreqTx.FreqTx = BigEndianBinaryToUInt32(inputArr, offset + 83, 4),
             () => OprDgIdRx.DgIdRx = (inputArr[offset + 87]),
             () => OprDgIdTx.DgIdTx = (inputArr[offset + 88])
             };
@@ -165,7 +163,7 @@ namespace ADMS19
 
             for (int i = 0; i < length; i++)
             {
-                bits[i] = input[offset + (i)];
+                bits[i] = input[offset + i];
             }
 
             return SerialProtocol.ConvertBigEndianBinaryToUInt32(bits);
@@ -274,7 +272,7 @@ namespace ADMS19
                 byte maxValue = shiftTimeAndNumArr[targetBit, 1];
                 value = (value <= maxValue) ? value : maxValue;
 
-                value <<= (shiftTime);
+                value <<= shiftTime;
 
                 // Clears the field first, so that old 1-bits cannot survive an OR with a smaller
                 // value.

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using System.Windows.Forms;
-using System.Linq;
 using System.Globalization;
 
 namespace ADMS19
@@ -341,7 +339,7 @@ namespace ADMS19
                 // Rows are skipped unless they have exactly 14 columns and a hex value after "U+".
                 // This drops control codes, 0x7F, most 0x82 to 0xFF rows and the ￥ row, so those
                 // characters are always rejected.
-                if (cols.Length == Enum.GetValues(typeof(EnableUnicodeTableCol)).Length && int.TryParse(cols[(int)EnableUnicodeTableCol.Unicode].Replace("U+", ""), System.Globalization.NumberStyles.HexNumber, null, out unicode /* The number converted from the string if the conversion succeeded.*/))
+                if (cols.Length == Enum.GetValues(typeof(EnableUnicodeTableCol)).Length && int.TryParse(cols[(int)EnableUnicodeTableCol.Unicode].Replace("U+", ""), System.Globalization.NumberStyles.HexNumber, null, out unicode))
                 {
                     // A later row with the same code point overwrites an earlier one. Row 35 (#)
                     // and row 42 (*) therefore take the values of their second, uncommented
@@ -367,7 +365,7 @@ namespace ADMS19
             if (e.KeyChar < '0' || '9' < e.KeyChar)
             {
                 // Digits, '.', and backspace pass; every other key is swallowed.
-                if (e.KeyChar != '.' && e.KeyChar != ('\b'))
+                if (e.KeyChar != '.' && e.KeyChar != '\b')
                 {
                     e.Handled = true;
                 }
@@ -384,7 +382,7 @@ namespace ADMS19
             if (e.KeyChar < '0' || '9' < e.KeyChar)
             {
                 // Only digits and backspace pass.
-                if (e.KeyChar != ('\b'))
+                if (e.KeyChar != '\b')
                 {
                     e.Handled = true;
                 }

@@ -1,25 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data;
-using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Linq.Expressions;
-using System.Net.WebSockets;
-using System.Reflection;
 using System.Resources;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Serialization.Formatters.Binary;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Forms;
-using static ADMS19.SerialProtocol.CatCommand;
-
 
 namespace ADMS19
 {
@@ -328,7 +316,7 @@ namespace ADMS19
             /// </summary>
             public class Answer : CatCommandA0Read
             {
-                public enum DataLine
+                public new enum DataLine
                 {
                     COMMAND_NAME,
                     COMMAND_KIND,
@@ -765,12 +753,12 @@ namespace ADMS19
                     throw new Exception();
                 }
                 recvBuffer = client.PopReceivedData;
-                if ((recvBuffer.Length > 0))
+                if (recvBuffer.Length > 0)
                 {
                     break;
                 }
                 // Polls every 50 ms, blocking the calling thread.
-                Task.Delay((int)50).GetAwaiter().GetResult();
+                Task.Delay(50).GetAwaiter().GetResult();
 
             }
             return recvBuffer;
@@ -887,7 +875,7 @@ namespace ADMS19
             bool hasAnswerDataError = true;
 
             CatCommandA0Set.Answer answer = new CatCommandA0Set.Answer();
-            byte[] recvData = SendCatCommand(sendData, (int)answer.GetCommandFullDataSize());
+            byte[] recvData = SendCatCommand(sendData, answer.GetCommandFullDataSize());
             if (recvData.Length >= 4)
             {
                 if (JudgeCheckSum(recvData))
@@ -961,7 +949,7 @@ namespace ADMS19
             // 正解パターン作成
             CatCommandA0Read.Answer answer = new CatCommandA0Read.Answer();
 
-            byte[] recvData = SendCatCommand(sendData, (int)answer.GetCommandFullDataSize());
+            byte[] recvData = SendCatCommand(sendData, answer.GetCommandFullDataSize());
 
             bool hasAnswerDataError = true;
             // DATA starts at 2+1+1+3+2 = 9. CatCommandA0Set.DataLine indexes work here because
@@ -1076,7 +1064,7 @@ namespace ADMS19
                 {
                     int randIndex = answer.GetCommandDataIndex((int)CatCommandA1.Answer.DataLine.RAND);
                     byte rand = recvData.Skip(randIndex).First();
-                    memoryUsage = ConvertBigEndianBinaryToUInt32(DecodeWithRand(recvData.Skip(answer.GetCommandDataIndex((int)CatCommandA1.Answer.DataLine.MEMORY_USAGE)).Take((int)CatCommandA1.Answer.MEMORY_USAGE_BYTE_SIZE), rand));
+                    memoryUsage = ConvertBigEndianBinaryToUInt32(DecodeWithRand(recvData.Skip(answer.GetCommandDataIndex((int)CatCommandA1.Answer.DataLine.MEMORY_USAGE)).Take(CatCommandA1.Answer.MEMORY_USAGE_BYTE_SIZE), rand));
                 }
                 else
                 {
@@ -1334,7 +1322,7 @@ namespace ADMS19
         {
             // コマンド送信
             List<byte> sendData = "PS9".Select(c => (byte)c).ToList();
-            byte[] recvData = SendCatCommand(sendData, 0);
+            SendCatCommand(sendData, 0);
         }
 
         private List<byte> settingCommunication(IEnumerable<byte> categoryLev1, IEnumerable<byte> categoryLev2, IEnumerable<byte> categoryLev3, ICollection<byte> datas, int recvDataLength)
@@ -1600,7 +1588,7 @@ namespace ADMS19
                         foreach (var index in Enumerable.Range(0, communicationTimes))
                         {
 
-                            Task.Delay((int)10).GetAwaiter().GetResult();
+                            Task.Delay(10).GetAwaiter().GetResult();
                             // Each piece gets its own 13 s timeout.
                             this.startToTimer(TO13SEC);
                             ushort communicationDataUnit = BASIC_A0_DATA_UNIT;
@@ -1683,8 +1671,7 @@ namespace ADMS19
 
                     // With no commands to process, 100 is reported at once, which also keeps
                     // WorkSettingCommunication from dividing by zero.
-                    bool percentageDenominatorIsNotZero = 0 < percentageDenominator;
-                    if (!percentageDenominatorIsNotZero)
+                    if (percentageDenominator <= 0)
                     {
                         worker.ReportProgress(100);
                         stopToTimer();
@@ -1883,8 +1870,6 @@ namespace ADMS19
 
                     }
                     
-                    int language = Settings.Instance.Language;
-
                     Settings.Instance.Recv_flg = true;              // select Start-Command
 
                     aform.EnableFileOpen();

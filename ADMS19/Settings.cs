@@ -3,7 +3,6 @@ using System;
 using System.Xml;
 using System.IO;
 using System.Xml.Serialization;
-using System.Diagnostics;
 using System.Windows.Forms;
 
 namespace ADMS19

@@ -42,7 +42,7 @@ namespace CTP_V5011
                 this.Text = caption;
             }
             cmb_Port.Items.AddRange(SerialPort.GetPortNames());
-            cmb_BaudRate.Items.AddRange(BaudRateList.Select(rate => (object)rate.ToString()).ToArray());
+            cmb_BaudRate.Items.AddRange(BaudRateList.Select(rate => rate.ToString()).ToArray());
             cmb_Parity.Items.AddRange(Enum.GetNames(typeof(Parity)));
             cmb_StopBits.Items.AddRange(Enum.GetNames(typeof(StopBits)).Where(name => name != StopBits.None.ToString()).ToArray());
             cmb_Port.Text = settings.PortInfo?.PortName ?? cmb_Port.Text;

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using ADMS19;
 using Xunit;
 
 namespace ADMS19.Tests

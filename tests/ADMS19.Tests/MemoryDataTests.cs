@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Text;
-using ADMS19;
 using Xunit;
 
 namespace ADMS19.Tests

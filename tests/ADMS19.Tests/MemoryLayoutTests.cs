@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ADMS19;
 using Xunit;
 
 namespace ADMS19.Tests

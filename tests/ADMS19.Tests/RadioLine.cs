@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using ADMS19;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -1,9 +1,7 @@
 using System.IO;
-using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using ADMS19;
 using CTP_V5011;
 using Xunit;
 

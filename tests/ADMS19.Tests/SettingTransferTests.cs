@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using ADMS19;
 using Xunit;
 
 namespace ADMS19.Tests

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using ADMS19;
 using Xunit;
 
 namespace ADMS19.Tests
