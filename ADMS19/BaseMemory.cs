@@ -139,7 +139,7 @@ namespace ADMS19
             () => OprDcs.Dcs = (inputArr[offset + 52]),
             () => OprClar.Clar = (ushort)BigEndianBinaryToUInt32(inputArr, offset + 53, 2),
             () => OprFreq.Freq = BigEndianBinaryToUInt32(inputArr, offset + 55, 4),
-            () => OprFreqTag.Tag = inputArr.Skip(offset + 59).Take(24).ToArray(),
+            () => OprFreqTag.Tag = inputArr.Skip(offset + 59).Take(_OprFreqTag.TAG_LENGTH).ToArray(),
             () => OprFreqTx.FreqTx = BigEndianBinaryToUInt32(inputArr, offset + 83, 4),
             () => OprDgIdRx.DgIdRx = (inputArr[offset + 87]),
             () => OprDgIdTx.DgIdTx = (inputArr[offset + 88])

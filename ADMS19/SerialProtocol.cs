@@ -786,18 +786,18 @@ namespace ADMS19
         /// </summary>
         private List<byte> GetCatCommandA0Base(bool isRead, uint address, ushort length, ICollection<byte> datas = null)
         {
-            List<byte> command = "A0".Select(c => (byte)c).ToList();
+            List<byte> command = CatCommandA0Base.COMMAND_NAME.Select(c => (byte)c).ToList();
 
             // 書き込みデータ種類
             byte[] prepareData = new byte[0];
 
             if (isRead)
             {
-                command.Add((byte)'R');
+                command.Add((byte)CatCommandA0Base.READ);
             }
             else
             {
-                command.Add((byte)'W');
+                command.Add((byte)CatCommandA0Base.WRITE);
                 prepareData = new byte[A0_DATA_UNIT];
                 if (datas != null)
                 {
@@ -887,9 +887,9 @@ namespace ADMS19
                     List<byte> answerData = sendData.Take(randIndex).ToList();
                     byte rand = recvData.Skip(randIndex).First();
                     answerData.Add(rand);
-                    answerData.AddRange(EncodeWithRand(new byte[] { 0x06 }, rand));
+                    answerData.AddRange(EncodeWithRand(new byte[] { CatCommandA0Set.Answer.ACK }, rand));
                     answerData.Add(MakeCheckSum(answerData));
-                    answerData.Add((byte)';');
+                    answerData.Add((byte)CatCommand.TERMINATOR);
 
                     if (recvData.SequenceEqual(answerData))
                     {
@@ -1004,7 +1004,7 @@ namespace ADMS19
             List<string> displayNameList = new List<string>();
 
             // コマンド送信（DGDP）
-            List<byte> sendData = new byte[] { 0x44, 0x47, 0x44, 0x50 }.ToList();
+            List<byte> sendData = CatCommandDGDP.COMMAND_NAME.Select(c => (byte)c).ToList();
 
             int fullDataSize = (new CatCommandDGDP.Answer()).GetCommandFullDataSize();
 
@@ -1018,7 +1018,7 @@ namespace ADMS19
             }
             // recvData[0~3]はヘッダ情報（DataCategory, Language, Timing, NumberOfDPIDs）
             var entryData = recvData.Skip(8).ToArray(); // 先頭8バイト除く
-            const int entrySize = 10;
+            const int entrySize = CatCommandDGDP.Answer.ENTRY_BYTE_SIZE;
 
             for (int i = 0; i + entrySize <= entryData.Length; i += entrySize)
             {
@@ -1047,7 +1047,7 @@ namespace ADMS19
             // ExcmdV100の場合はA0デコードを行わないModeに
             CTP_V5011.Form1.UseSendExcmd = false;
 
-            List<byte> sendData = "A1".Select(c => (byte)c).ToList();
+            List<byte> sendData = CatCommandA1.COMMAND_NAME.Select(c => (byte)c).ToList();
 
 
             sendData.Add(MakeCheckSum(sendData));
@@ -1091,12 +1091,12 @@ namespace ADMS19
             // ExcmdV100の場合はA0デコードを行わないModeに
             CTP_V5011.Form1.UseSendExcmd = false;
 
-            List<byte> sendData = "A2".Select(c => (byte)c).ToList();
+            List<byte> sendData = CatCommandA2.COMMAND_NAME.Select(c => (byte)c).ToList();
             sendData.Add(MakeCheckSum(sendData));
 
             bool isValidData = false;
             modelCode = "";
-            mtxPtn = 0xffff;
+            mtxPtn = FULL_BITS_16;
 
             // Expects 13 bytes: name (2), key (1), model code (6), MTX_PTN (2), checksum and
             // terminator. The whole frame is decoded with the key, but only the model code at
@@ -1140,7 +1140,7 @@ namespace ADMS19
         private bool SendCatCommandVE(AH084M_UNIT unitNum, out ushort majorVersion, out ushort minorVersion)
         {
             // 送信データ作成
-            List<byte> sendData = "VE".Select(c => (byte)c).ToList();
+            List<byte> sendData = CatCommandVE.COMMAND_NAME.Select(c => (byte)c).ToList();
 
             // The unit number is sent as a single raw byte.
             sendData.Add((byte)unitNum);
@@ -1149,8 +1149,8 @@ namespace ADMS19
             bool ret = false;
 
             uint versionPart;
-            majorVersion = 0xFFFF;
-            minorVersion = 0xFFFF;
+            majorVersion = FULL_BITS_16;
+            minorVersion = FULL_BITS_16;
 
             // 正解パターン作成
             var answer = new CatCommandVE.Answer();
@@ -1168,8 +1168,8 @@ namespace ADMS19
 
                     isError = false;
 
-                    minorVersion = (ushort)(versionPart & 0x0000ffff);
-                    majorVersion = (ushort)((versionPart >> 16) & 0x0000ffff);
+                    minorVersion = (ushort)(versionPart & FULL_BITS_16);
+                    majorVersion = (ushort)((versionPart >> 16) & FULL_BITS_16);
                 }
             }
 
@@ -1191,7 +1191,7 @@ namespace ADMS19
         /// </summary>
         private List<byte> SendCatCommandEX(IEnumerable<byte> categoryLev1, IEnumerable<byte> categoryLev2, IEnumerable<byte> categoryLev3, ICollection<byte> datas, int recvDataLength)
         {
-            List<byte> command = "EX".Select(c => (byte)c).ToList();
+            List<byte> command = CatCommandEX.COMMAND_NAME.Select(c => (byte)c).ToList();
             command.AddRange(categoryLev1);
             command.AddRange(categoryLev2);
             command.AddRange(categoryLev3);
