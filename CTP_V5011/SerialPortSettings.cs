@@ -43,7 +43,7 @@ namespace CTP_V5011
                 // bool properties can never be null, so only PortInfo and the string settings can
                 // make this true.
                 return GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
-                    .Where(p => p.Name != "IsNotSettingData")
+                    .Where(p => p.Name != nameof(IsNotSettingData))
                     .Any(p => p.GetValue(this) == null);
             }
         }
